@@ -30,14 +30,14 @@ namespace Update
         /// <param name="obj"></param>
         public void GetHtml(object obj)
         {
-            pBar.Maximum = 1;
-            labMessage.Text = "正在获取程序版本信息...";
+            Invoke(new MethodInvoker(delegate { pBar.Maximum = 1; }));
+            ShowMessage("正在获取程序版本信息...");
             htmlcode = html.GetHTML(obj.ToString());
             string[] code = (htmlcode).Split(',');
             if ((soft.Version == MD5.md5(code[0].Split('=')[1], 32)) && (soft.PublishTime == MD5.md5(code[1].Split('=')[1], 32)))
             {//检查版本时间是否一样
-                labMessage.Text = "您的程序为最新版本，无需升级!";
-                pBar.Value = 1;
+                ShowMessage("您的程序为最新版本，无需升级!");
+                Invoke(new MethodInvoker(delegate { pBar.Value = 1; }));
             }
             else
             {
@@ -49,7 +49,7 @@ namespace Update
                 string code2 = "";
                 try
                 {
-                    labMessage.Text = "正在获取升级文件地址!";
+                    ShowMessage("正在获取升级文件地址!");
                     parent = html.GetHTML(IniFile.IniReadValue("Updated", "Download"));
                     code2 = "";
                     string[] Urls = parent.Split(',');
@@ -71,7 +71,7 @@ namespace Update
                 }
                 catch
                 {
-                    labMessage.Text = "获取升级文件地址时发生错误!";
+                    ShowMessage("获取升级文件地址时发生错误!");
                     Thread.CurrentThread.Abort();
                     return;
                 }
@@ -86,7 +86,7 @@ namespace Update
                     catch { }
                     if (MessageBox.Show("发现新版本，是否马上升级？\n\n" + liuyan, "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Information) != DialogResult.Yes)
                     {
-                        labMessage.Text = "您取消了升级!";
+                        ShowMessage("您取消了升级!");
                         Thread.CurrentThread.Abort();
                         return;
                     }
@@ -106,7 +106,7 @@ namespace Update
                 }
                 try
                 {
-                    labMessage.Text = "获取升级地址完毕,开始升级!";
+                    ShowMessage("获取升级地址完毕,开始升级!");
                     string[] Url = code2.Split(',');
                     foreach (string url in Url)
                     {
@@ -114,24 +114,24 @@ namespace Update
                         string filename = Text[Text.Length - 1].ToString();
                         if (filename.EndsWith(".rar"))
                             filename = filename.Substring(0, filename.Length - ".rar".Length);
-                        labMessage.Text = "正在下载" + filename;
+                        ShowMessage("正在下载" + filename);
                         if (html.DownFile(url, Application.StartupPath + "\\" + filename))
                         {
-                            labMessage.Text = "成功下载" + filename;
+                            ShowMessage("成功下载" + filename);
                         }
                         else
                         {
-                            labMessage.Text = "下载升级文件时发生错误,请关掉主运行程序后在试试!";
+                            ShowMessage("下载升级文件时发生错误,请关掉主运行程序后在试试!");
                             Thread.CurrentThread.Abort();
                             return;
                         }
                     }
                     //文件下载完毕,在下一次启动升级
-                    labMessage.Text = "升级完毕,重新启动程序即可!";
+                    ShowMessage("升级完毕,重新启动程序即可!");
                 }
                 catch (Exception)
                 {
-                    labMessage.Text = "下载升级文件时发生错误,请关掉主运行程序后在试试!";
+                    ShowMessage("下载升级文件时发生错误,请关掉主运行程序后在试试!");
                     Thread.CurrentThread.Abort();
                     return;
                 }
@@ -173,10 +173,23 @@ namespace Update
         /// <param name="tempo">已下载百分比</param>
         private void html_Eventloding(long length, string lengthnow, string tempo)
         {
+            if (InvokeRequired)
+            {//下载进度在工作线程上通知,转到窗口线程更新
+                Invoke(new DelegateDownloading(html_Eventloding), length, lengthnow, tempo);
+                return;
+            }
             if (pBar.Maximum == 1 || pBar.Maximum != Convert.ToInt32(length))
                 pBar.Maximum = Convert.ToInt32(length);
             pBar.Value = int.Parse(lengthnow);
             labMessage.Text = "总大小:" + length + "\t当前下载:" + lengthnow + "\t下载速度:" + tempo;
+        }
+        /// <summary>
+        /// 在窗口线程上显示升级信息
+        /// </summary>
+        /// <param name="text">信息</param>
+        private void ShowMessage(string text)
+        {
+            Invoke(new MethodInvoker(delegate { labMessage.Text = text; }));
         }
         /// <summary>
         /// 保存配置事件
