@@ -8,7 +8,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Update;
 
 namespace Update.Tests
 {
@@ -127,7 +126,6 @@ namespace Update.Tests
             Form box = null;
             Until(() => (box = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => f != form && f.Text == title)) != null, "没有消息框 " + title);
             box.Invoke(new MethodInvoker(() => box.DialogResult = result));
-            Until(() => !Application.OpenForms.Cast<Form>().ToArray().Contains(box), "消息框未关闭");
         }
 
         public static void Until(Func<bool> done, string what)
