@@ -13,7 +13,7 @@ namespace Update
     /// </summary>
     public partial class MainFrm : Form
     {
-        private Software soft = null; //数据实体
+        private Software soft = new Software(); //数据实体,没有版本文件时为空
         Thread thhtml = null;
         HTML html = new HTML();
         string htmlcode = "";
@@ -32,9 +32,21 @@ namespace Update
         {
             Invoke(new MethodInvoker(delegate { pBar.Maximum = 1; }));
             ShowMessage("正在获取程序版本信息...");
-            htmlcode = html.GetHTML(obj.ToString());
-            string[] code = (htmlcode).Split(',');
-            if ((soft.Version == MD5.md5(code[0].Split('=')[1], 32)) && (soft.PublishTime == MD5.md5(code[1].Split('=')[1], 32)))
+            string version, time;
+            try
+            {
+                htmlcode = html.GetHTML(obj.ToString());
+                string[] code = (htmlcode).Split(',');
+                version = MD5.md5(code[0].Split('=')[1], 32);
+                time = MD5.md5(code[1].Split('=')[1], 32);
+            }
+            catch
+            {
+                ShowMessage("获取程序版本信息时发生错误!");
+                Thread.CurrentThread.Abort();
+                return;
+            }
+            if ((soft.Version == version) && (soft.PublishTime == time))
             {//检查版本时间是否一样
                 ShowMessage("您的程序为最新版本，无需升级!");
                 Invoke(new MethodInvoker(delegate { pBar.Value = 1; }));
@@ -42,8 +54,8 @@ namespace Update
             else
             {
                 //记录新版本
-                soft.Version = MD5.md5(code[0].Split('=')[1], 32);
-                soft.PublishTime = MD5.md5(code[1].Split('=')[1], 32);
+                soft.Version = version;
+                soft.PublishTime = time;
                 //取父页面的code 以匹配的版本号
                 string parent = "";
                 string code2 = "";
@@ -148,11 +160,11 @@ namespace Update
                 IniFile.IniWriteValue("Updated", "Update", Application.ExecutablePath);
             }
             //首先读取版本记录序列化文件里的版本值
-            if (File.Exists(IniFile.IniReadValue("Updated", "VersionFile")))
+            if (File.Exists(Path.Combine(Application.StartupPath, IniFile.IniReadValue("Updated", "VersionFile"))))
             {
                 IFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new SoftwareBinder();
-                Stream stream = new FileStream(IniFile.IniReadValue("Updated", "VersionFile"), FileMode.Open, FileAccess.Read, FileShare.Read);
+                Stream stream = new FileStream(Path.Combine(Application.StartupPath, IniFile.IniReadValue("Updated", "VersionFile")), FileMode.Open, FileAccess.Read, FileShare.Read);
                 soft = (Software)formatter.Deserialize(stream);
                 stream.Close();
             }

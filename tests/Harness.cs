@@ -70,7 +70,7 @@ namespace Update.Tests
         public void WriteConfig(string update = null)
         {
             File.WriteAllText(Path.Combine(Dir, "Config.ini"),
-                "[Updated]\nVersionFile=" + VersionFile + "\nAutoCheck=False\nVersion=" + Url + "version.txt\nDownload=" + Url + "download.txt\n"
+                "[Updated]\nVersionFile=version.dat\nAutoCheck=False\nVersion=" + Url + "version.txt\nDownload=" + Url + "download.txt\n"
                 + (update == null ? "" : "Update=" + update + "\n") + "[Setup]\nExeName=main.exe\n");
         }
 
@@ -114,7 +114,7 @@ namespace Update.Tests
         public string WaitMessage()
         {
             string[] finals = { "您的程序为最新版本，无需升级!", "您取消了升级!", "升级完毕,重新启动程序即可!",
-                "下载升级文件时发生错误,请关掉主运行程序后在试试!", "获取升级文件地址时发生错误!" };
+                "下载升级文件时发生错误,请关掉主运行程序后在试试!", "获取升级文件地址时发生错误!", "获取程序版本信息时发生错误!" };
             string text = null;
             Until(() => finals.Contains(text = On("labMessage", c => c.Text)), "没有最后的信息");
             return text;

@@ -16,6 +16,7 @@ namespace Update.Tests
         static Harness Start(string update, string version, string time, params string[] entries)
         {
             Harness h = new Harness();
+            Directory.SetCurrentDirectory(Path.GetTempPath());//从别的目录启动程序
             h.WriteConfig(update);
             File.WriteAllBytes(Harness.VersionFile, Harness.Version("1.0.0", Time));
             File.Delete(Note);
@@ -29,7 +30,7 @@ namespace Update.Tests
             using (Harness h = Start(null, "1.0.0", Time))
             {
                 h.Open();
-                Assert.Equal(Harness.VersionFile, h.On("txtVersionFile", c => c.Text));
+                Assert.Equal("version.dat", h.On("txtVersionFile", c => c.Text));
                 Assert.False(h.On("ckCheck", c => ((CheckBox)c).Checked));
                 Assert.Equal(h.Url + "version.txt", h.On("txtVersionAddress", c => c.Text));
                 Assert.Equal(h.Url + "download.txt", h.On("txtNewFileAddress", c => c.Text));
@@ -86,6 +87,23 @@ namespace Update.Tests
                 h.Close();
                 h.Open();
                 Assert.Equal("您的程序为最新版本，无需升级!", h.WaitMessage());
+            }
+        }
+
+        [Fact]
+        public void AMissingVersionTextIsAnErrorAndAMissingVersionFileAsksToUpgrade()
+        {
+            using (Harness h = Start("x", "1.0.0", Time, "1.0.0:note.txt.rar"))
+            {
+                h.Files.Remove("version.txt");
+                h.Open();
+                Assert.Equal("获取程序版本信息时发生错误!", h.WaitMessage());
+                h.Close();
+                h.Offer("1.0.0", Time, "1.0.0:note.txt.rar");
+                File.Delete(Harness.VersionFile);
+                h.Open();
+                h.Answer("提示", DialogResult.No);
+                Assert.Equal("您取消了升级!", h.WaitMessage());
             }
         }
 
