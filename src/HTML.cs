@@ -52,6 +52,8 @@ namespace Update
                 while ((ReadSize = StreamResponse.Read(buffer, 0, buffer.Length)) > 0)
                 {
                     SumReadSize += ReadSize;
+                    if (WebResponse.ContentLength < 0)//服务器没有给出文件大小时以已下载大小为准
+                        FsLength = SumReadSize;
                     lengthnow = Math.Round(Convert.ToDecimal((Convert.ToDouble(SumReadSize) / Convert.ToDouble(FsLength)) * 100), 4);
                     FsWrite.Write(buffer, 0, ReadSize);
                     //通知下载进度

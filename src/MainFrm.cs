@@ -108,10 +108,14 @@ namespace Update
                         System.Diagnostics.Process[] ps = System.Diagnostics.Process.GetProcesses();
                         foreach (System.Diagnostics.Process p in ps)
                         {
-                            if (p.MainModule.ModuleName == IniFile.IniReadValue("Setup", "ExeName").ToLower())
-                            {
-                                p.Kill();
+                            try
+                            {//无权访问的进程跳过
+                                if (p.MainModule.ModuleName.ToLower() == IniFile.IniReadValue("Setup", "ExeName").ToLower())
+                                {
+                                    p.Kill();
+                                }
                             }
+                            catch { }
                         }
                     }
                     catch { }

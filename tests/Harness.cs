@@ -20,6 +20,8 @@ namespace Update.Tests
         public static readonly string VersionFile = Path.Combine(Dir, "version.dat");
         public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
         public readonly string Url;
+        /// <summary>不给出长度(分块传送)的文件</summary>
+        public string Unsized;
         readonly HttpListener listener = new HttpListener();
         MainFrm form;
         Thread ui;
@@ -44,7 +46,8 @@ namespace Update.Tests
                 byte[] body;
                 if (Files.TryGetValue(c.Request.Url.AbsolutePath.TrimStart('/'), out body))
                 {
-                    c.Response.ContentLength64 = body.Length;
+                    if (c.Request.Url.AbsolutePath != "/" + Unsized)
+                        c.Response.ContentLength64 = body.Length;
                     c.Response.OutputStream.Write(body, 0, body.Length);
                 }
                 else

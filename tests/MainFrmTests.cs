@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -76,9 +77,16 @@ namespace Update.Tests
             {
                 h.Files["version.dat.rar"] = Harness.Version("2.0.0", NewTime);
                 h.Files["note.txt.rar"] = Encoding.UTF8.GetBytes(new string('升', 100000));
+                h.Unsized = "note.txt.rar";
+                // 主程序的文件名大小写与ExeName不同
+                string exe = Path.Combine(Path.GetTempPath(), "Main.exe");
+                if (!File.Exists(exe))
+                    File.Copy("/bin/sleep", exe);
+                Process main = Process.Start(new ProcessStartInfo(exe, "60") { UseShellExecute = false });
                 h.Open();
                 h.Answer("提示", DialogResult.Yes);
                 Assert.Equal("升级完毕,重新启动程序即可!", h.WaitMessage());
+                Assert.True(main.WaitForExit(5000));
                 Assert.Equal(h.Files["note.txt.rar"], File.ReadAllBytes(Note));
                 Assert.Equal(h.Files["version.dat.rar"], File.ReadAllBytes(Harness.VersionFile));
                 Assert.False(File.Exists(Note + ".rar"));
