@@ -23,9 +23,11 @@ namespace Update
         /// <returns></returns>
         public string GetHTML(string url)
         {
-            WebClient wc = new WebClient();
-            byte[] byt = wc.DownloadData(url);
-            return Encoding.Default.GetString(byt);
+            using (WebClient wc = new WebClient())
+            {
+                byte[] byt = wc.DownloadData(url);
+                return Encoding.Default.GetString(byt);
+            }
         }
         /// <summary>
         /// 远程文件下载到本地
@@ -35,15 +37,17 @@ namespace Update
         /// <returns></returns>
         public bool DownFile(string url, string LocalPath)
         {
+            HttpWebResponse WebResponse = null;
+            FileStream FsWrite = null;
             try
             {
                 Uri uri = new Uri(url);
                 HttpWebRequest re = (HttpWebRequest)WebRequest.Create(uri);
                 re.Method = "GET"; //请求方式为GET
                 re.ContentType = "application/x-www-form-urlencoded"; //定义页面类型 进行编码 
-                HttpWebResponse WebResponse = (HttpWebResponse)re.GetResponse();
+                WebResponse = (HttpWebResponse)re.GetResponse();
                 Stream StreamResponse = WebResponse.GetResponseStream();//用于接收网页端返回的数据
-                FileStream FsWrite = new FileStream(LocalPath, FileMode.Create, FileAccess.Write);//创建下载文件
+                FsWrite = new FileStream(LocalPath, FileMode.Create, FileAccess.Write);//创建下载文件
                 long FsLength = WebResponse.ContentLength;
                 int ReadSize = 0;//每次接收数据的大小
                 long SumReadSize = 0;//总共接收数据大小,初始为0
@@ -67,6 +71,13 @@ namespace Update
             catch
             {
                 return false;
+            }
+            finally
+            {//出错时也关闭文件和响应
+                if (FsWrite != null)
+                    FsWrite.Close();
+                if (WebResponse != null)
+                    WebResponse.Close();
             }
         }
     }

@@ -120,13 +120,19 @@ namespace Update
                     }
                     catch { }
                 }
+                else
+                {
+                    ShowMessage("没有找到新版本的升级文件!");
+                    Thread.CurrentThread.Abort();
+                    return;
+                }
                 try
                 {
                     ShowMessage("获取升级地址完毕,开始升级!");
                     string[] Url = code2.Split(',');
                     foreach (string url in Url)
                     {
-                        string[] Text = url.Split('/');
+                        string[] Text = url.Split('/', '\\');
                         string filename = Text[Text.Length - 1].ToString();
                         if (filename.EndsWith(".rar"))
                             filename = filename.Substring(0, filename.Length - ".rar".Length);
@@ -169,8 +175,14 @@ namespace Update
                 IFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new SoftwareBinder();
                 Stream stream = new FileStream(Path.Combine(Application.StartupPath, IniFile.IniReadValue("Updated", "VersionFile")), FileMode.Open, FileAccess.Read, FileShare.Read);
-                soft = (Software)formatter.Deserialize(stream);
-                stream.Close();
+                try
+                {
+                    soft = (Software)formatter.Deserialize(stream);
+                }
+                finally
+                {
+                    stream.Close();
+                }
             }
             MainFrm.CheckForIllegalCrossThreadCalls = false;
             thhtml = new Thread(new ParameterizedThreadStart(GetHtml));
