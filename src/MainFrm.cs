@@ -106,11 +106,12 @@ namespace Update
                     try
                     {
                         System.Diagnostics.Process[] ps = System.Diagnostics.Process.GetProcesses();
+                        string exeName = IniFile.IniReadValue("Setup", "ExeName").ToLower();
                         foreach (System.Diagnostics.Process p in ps)
                         {
                             try
                             {//无权访问的进程跳过
-                                if (p.MainModule.ModuleName.ToLower() == IniFile.IniReadValue("Setup", "ExeName").ToLower())
+                                if (p.MainModule.ModuleName.ToLower() == exeName)
                                 {
                                     p.Kill();
                                 }
@@ -170,11 +171,12 @@ namespace Update
                 IniFile.IniWriteValue("Updated", "Update", Application.ExecutablePath);
             }
             //首先读取版本记录序列化文件里的版本值
-            if (File.Exists(Path.Combine(Application.StartupPath, IniFile.IniReadValue("Updated", "VersionFile"))))
+            string versionFile = Path.Combine(Application.StartupPath, IniFile.IniReadValue("Updated", "VersionFile"));
+            if (File.Exists(versionFile))
             {
                 IFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new SoftwareBinder();
-                Stream stream = new FileStream(Path.Combine(Application.StartupPath, IniFile.IniReadValue("Updated", "VersionFile")), FileMode.Open, FileAccess.Read, FileShare.Read);
+                Stream stream = new FileStream(versionFile, FileMode.Open, FileAccess.Read, FileShare.Read);
                 try
                 {
                     soft = (Software)formatter.Deserialize(stream);
