@@ -6,7 +6,7 @@ using System.Web;
 
 namespace Update
 {
-    public delegate void DelegateDownloading(long length, string lengthnow, string tempo);//定义委托
+    public delegate void DelegateDownloading(long length, string lengthnow, string percent);//定义委托
     //====================================
     //
     // 内容概要：HTML读取类
@@ -51,17 +51,17 @@ namespace Update
                 long FsLength = WebResponse.ContentLength;
                 int ReadSize = 0;//每次接收数据的大小
                 long SumReadSize = 0;//总共接收数据大小,初始为0
-                decimal lengthnow;//已下载百分比
+                decimal percent;//已下载百分比
                 byte[] buffer = new byte[1024];//定义缓冲区
                 while ((ReadSize = StreamResponse.Read(buffer, 0, buffer.Length)) > 0)
                 {
                     SumReadSize += ReadSize;
                     if (WebResponse.ContentLength < 0)//服务器没有给出文件大小时以已下载大小为准
                         FsLength = SumReadSize;
-                    lengthnow = Math.Round(Convert.ToDecimal((Convert.ToDouble(SumReadSize) / Convert.ToDouble(FsLength)) * 100), 4);
+                    percent = Math.Round(Convert.ToDecimal((Convert.ToDouble(SumReadSize) / Convert.ToDouble(FsLength)) * 100), 4);
                     FsWrite.Write(buffer, 0, ReadSize);
                     //通知下载进度
-                    Eventloding(FsLength, SumReadSize.ToString(), lengthnow.ToString());
+                    Eventloding(FsLength, SumReadSize.ToString(), percent.ToString());
                 }
                 StreamResponse.Close();
                 WebResponse.Close();

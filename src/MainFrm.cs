@@ -200,18 +200,18 @@ namespace Update
         /// </summary>
         /// <param name="length">文件大小</param>
         /// <param name="lengthnow">已下载大小</param>
-        /// <param name="tempo">已下载百分比</param>
-        private void html_Eventloding(long length, string lengthnow, string tempo)
+        /// <param name="percent">已下载百分比</param>
+        private void html_Eventloding(long length, string lengthnow, string percent)
         {
             if (InvokeRequired)
             {//下载进度在工作线程上通知,转到窗口线程更新
-                Invoke(new DelegateDownloading(html_Eventloding), length, lengthnow, tempo);
+                Invoke(new DelegateDownloading(html_Eventloding), length, lengthnow, percent);
                 return;
             }
             if (pBar.Maximum == 1 || pBar.Maximum != Convert.ToInt32(length))
                 pBar.Maximum = Convert.ToInt32(length);
             pBar.Value = int.Parse(lengthnow);
-            labMessage.Text = "总大小:" + length + "\t当前下载:" + lengthnow + "\t下载速度:" + tempo;
+            labMessage.Text = "总大小:" + length + "\t当前下载:" + lengthnow + "\t下载速度:" + percent;
         }
         /// <summary>
         /// 在窗口线程上显示升级信息
