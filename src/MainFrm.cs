@@ -36,7 +36,7 @@ namespace Update
             try
             {
                 htmlcode = html.GetHTML(obj.ToString());
-                string[] code = (htmlcode).Split(',');
+                string[] code = htmlcode.Split(',');
                 version = MD5.md5(code[0].Split('=')[1], 32);
                 time = MD5.md5(code[1].Split('=')[1], 32);
             }
@@ -63,7 +63,6 @@ namespace Update
                 {
                     ShowMessage("正在获取升级文件地址!");
                     parent = html.GetHTML(IniFile.IniReadValue("Updated", "Download"));
-                    code2 = "";
                     string[] Urls = parent.Split(',');
                     if (Urls.Length > 1)//如果大于1条则表示匹配
                     {
@@ -134,7 +133,7 @@ namespace Update
                     foreach (string url in Url)
                     {
                         string[] Text = url.Split('/', '\\');
-                        string filename = Text[Text.Length - 1].ToString();
+                        string filename = Text[Text.Length - 1];
                         if (filename.EndsWith(".rar"))
                             filename = filename.Substring(0, filename.Length - ".rar".Length);
                         ShowMessage("正在下载" + filename);
@@ -188,7 +187,7 @@ namespace Update
             }
             MainFrm.CheckForIllegalCrossThreadCalls = false;
             thhtml = new Thread(new ParameterizedThreadStart(GetHtml));
-            thhtml.Start((object)IniFile.IniReadValue("Updated", "Version"));
+            thhtml.Start(IniFile.IniReadValue("Updated", "Version"));
             html.Eventloding += new DelegateDownloading(html_Eventloding);
             txtVersionFile.Text = IniFile.IniReadValue("Updated", "VersionFile");
             ckCheck.Checked = Convert.ToBoolean(IniFile.IniReadValue("Updated", "AutoCheck"));
