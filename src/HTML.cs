@@ -64,8 +64,6 @@ namespace Update
                     Eventloding(FsLength, SumReadSize.ToString(), percent.ToString());
                 }
                 StreamResponse.Close();
-                WebResponse.Close();
-                FsWrite.Close();
                 return true;
             }
             catch
@@ -73,7 +71,7 @@ namespace Update
                 return false;
             }
             finally
-            {//出错时也关闭文件和响应
+            {//成功或出错时都关闭文件和响应
                 if (FsWrite != null)
                     FsWrite.Close();
                 if (WebResponse != null)
